@@ -145,13 +145,13 @@ namespace GID
                     // drives are ignored.
                     if(HDid.Contains(@"PHYSICALDRIVE0"))
                     {
-                        m_str_Disk_Model1 = (string)mo.Properties["Model"].Value;
-                        m_str_Disk_ID1 = (string)mo.Properties["SerialNumber"].Value;
+                        m_str_Disk_Model1 = (string)mo.Properties["Model"].Value ?? "";
+                        m_str_Disk_ID1 = (string)mo.Properties["SerialNumber"].Value ?? "";
                     }
                     else if(HDid.Contains(@"PHYSICALDRIVE1")) 
                     {
-                        m_str_Disk_Model2 = (string)mo.Properties["Model"].Value;
-                        m_str_Disk_ID2 = (string)mo.Properties["SerialNumber"].Value;
+                        m_str_Disk_Model2 = (string)mo.Properties["Model"].Value ?? "";
+                        m_str_Disk_ID2 = (string)mo.Properties["SerialNumber"].Value ?? "";
                     }
                 }
                 moc = null;

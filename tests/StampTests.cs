@@ -99,6 +99,17 @@ namespace GID.Tests
                 "Model=WDC\n" +
                 "SerialNumber=WD1\n");
             AssertStamps(files, "", "SamsungSSD", "", "", "");
+
+            files = Run(
+                "[Win32_DiskDrive]\n" +
+                "DeviceID=\\\\.\\PHYSICALDRIVE0\n" +
+                "Model=Samsung SSD\n" +
+                "SerialNumber\n" +
+                "[Win32_DiskDrive]\n" +
+                "DeviceID=\\\\.\\PHYSICALDRIVE1\n" +
+                "Model\n" +
+                "SerialNumber=WD1\n");
+            AssertStamps(files, "", "SamsungSSD", "", "", "WD1");
         }
     }
 }

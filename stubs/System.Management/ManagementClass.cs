@@ -1,7 +1,8 @@
 // A stand-in for Windows' WMI, which this machine does not have. It holds only what src/Program.cs
 // calls. The instances come from the text file that the environment variable WMI_DATA names: a line
 // [ClassName] opens an instance of that class, and each Name=Value line under it is one of its
-// properties, the value being the rest of the line after the first '='.
+// properties, the value being the rest of the line after the first '='. A line that is only a Name is
+// a property with no value (null), as WMI gives for one that the instance leaves unset.
 using System;
 using System.Collections.Generic;
 namespace System.Management
@@ -32,6 +33,10 @@ namespace System.Management
                 else if (mo != null && n_index > 0)
                 {
                     mo.Properties[str_Line.Substring(0, n_index)] = new PropertyData { Value = str_Line.Substring(n_index + 1) };
+                }
+                else if (mo != null && n_index < 0 && str_Line != "")
+                {
+                    mo.Properties[str_Line] = new PropertyData();
                 }
             }
             return moc;
